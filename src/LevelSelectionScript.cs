@@ -39,11 +39,12 @@ public class LevelSelectionScript : MonoBehaviour {
 		PlayerPrefs.SetInt("levelno",levelnum);
 		loading.SetActive (true);
 		// The driving scene has to come right after this one in the build order.
-		Application .LoadLevel (Application.loadedLevel+1);
+		StartCoroutine (loadlevel ());
 	}
 	public void LockClicked()
 	{
 		sound.ButtonClickSound ();
+		lockDialog.SetActive (true);
 	}
 	public void LockDialogeOkBtn(GameObject obj)
 	{
