@@ -48,14 +48,14 @@ public static class Player
 	/// <summary>Calls the public method of a script of the scene as a button wired to it would, then runs one frame.</summary>
 	static void Tap (string handler, string arg)
 	{
-		var script = Engine.objects.SelectMany (o => o.components.OfType<MonoBehaviour> ())
-			.FirstOrDefault (s => s.GetType ().GetMethod (handler, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly) != null);
-		if (script == null) {
+		var target = Engine.objects.SelectMany (o => o.components.OfType<MonoBehaviour> ())
+			.Select (s => new { script = s, method = s.GetType ().GetMethod (handler, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly) })
+			.FirstOrDefault (t => t.method != null);
+		if (target == null) {
 			Console.WriteLine ("No handler, object or command named " + handler);
 			return;
 		}
-		var method = script.GetType ().GetMethod (handler, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
-		var parameters = method.GetParameters ();
+		var parameters = target.method.GetParameters ();
 		var args = new object [parameters.Length];
 		int number;
 		for (int i = 0; i < args.Length; i++) {
@@ -69,7 +69,7 @@ public static class Player
 			}
 		}
 		try {
-			method.Invoke (script, args);
+			target.method.Invoke (target.script, args);
 		} catch (TargetInvocationException e) {
 			Engine.Report (e.InnerException);
 		}
