@@ -34,7 +34,7 @@ public static class Player
 			Engine.Frame ();
 			Input.pressed = null;
 		} else if (words [0] == "show") {
-			var shown = arg == null ? Engine.objects.Where (o => o.transform.parent == null).ToList () : Engine.objects.Where (o => o.name == arg).Take (1).ToList ();
+			var shown = arg == null ? Engine.objects.Where (o => o.transform.parent == null).ToList () : new[] { Find (arg) }.Where (o => o != null).ToList ();
 			if (shown.Count == 0) {
 				Console.WriteLine ("No object named " + arg);
 				return;
@@ -62,7 +62,7 @@ public static class Player
 			if (parameters [i].ParameterType == typeof (int) && int.TryParse (arg, out number))
 				args [i] = number;
 			else
-				args [i] = Engine.objects.FirstOrDefault (o => o.name == (arg ?? "Button"));
+				args [i] = Find (arg ?? "Button");
 			if (args [i] == null) {
 				Console.WriteLine (handler + " takes " + (parameters [i].ParameterType == typeof (int) ? "a whole number" : "an object of the scene") + ", not " + (arg ?? "nothing"));
 				return;
@@ -74,6 +74,11 @@ public static class Player
 			Engine.Report (e.InnerException);
 		}
 		Engine.Frame ();
+	}
+
+	static GameObject Find (string name)
+	{
+		return Engine.objects.FirstOrDefault (o => o.name == name);
 	}
 
 	static void Show (GameObject o, string indent)
