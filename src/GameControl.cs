@@ -35,6 +35,7 @@ public class GameControl : MonoBehaviour
 
 	public GameObject pauseDialoge;
 	public GameObject ObjectiveDialoge;
+	IEnumerator pauseWait;
 
 	void Start ()
 	{
@@ -232,7 +233,8 @@ public class GameControl : MonoBehaviour
 		pauseDialoge.GetComponent<Animation>().Play ();
 		// Time is frozen only after 0.3 s so the opening animation, which runs on scaled time, can
 		// finish first.
-		StartCoroutine (waitforTimeScaleZero (0.3f));
+		pauseWait = waitforTimeScaleZero (0.3f);
+		StartCoroutine (pauseWait);
 		sound.ButtonClickSound ();
 		obj.transform.localScale=new Vector3(0.8f,0.8f,0.8f);
 		pauseDialoge.SetActive (true);
@@ -242,8 +244,6 @@ public class GameControl : MonoBehaviour
 	IEnumerator waitforTimeScaleZero(float t)
 	{
 		yield return new WaitForSeconds (t);
-		// If Resume is pressed within 0.3 s, this still fires afterwards and freezes the game
-		// again.
 		Time.timeScale = 0f;
 
 	}
@@ -251,6 +251,9 @@ public class GameControl : MonoBehaviour
 	{
 		obj.transform.localScale=new Vector3(0.8f,0.8f,0.8f);
 		sound.ButtonClickSound ();
+		// A Resume within 0.3 s of the pause ends the pending freeze.
+		if (pauseWait != null)
+			StopCoroutine (pauseWait);
 		Time.timeScale = 1f;
 		pauseDialoge.GetComponent<Animation> () ["DialogueAnim"].speed = -1f;
 		// A backward play has to start from the clip's end, otherwise at speed -1 it ends at once.

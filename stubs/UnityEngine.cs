@@ -47,6 +47,7 @@ namespace UnityEngine
 	public class MonoBehaviour : Component
 	{
 		public void StartCoroutine (IEnumerator routine) { Engine.Start (this, routine); }
+		public void StopCoroutine (IEnumerator routine) { Engine.Stop (this, routine); }
 		public void StopAllCoroutines () { Engine.Stop (this); }
 	}
 
@@ -261,9 +262,9 @@ namespace UnityEngine
 			Step (r);
 		}
 
-		internal static void Stop (MonoBehaviour owner)
+		internal static void Stop (MonoBehaviour owner, IEnumerator body = null)
 		{
-			foreach (var r in routines.Where (r => r.owner == owner))
+			foreach (var r in routines.Where (r => r.owner == owner && (body == null || r.body == body)))
 				r.done = true;
 		}
 

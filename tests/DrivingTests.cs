@@ -200,6 +200,8 @@ public class DrivingTests : Play
 		Assert.Equal (1f, Time.timeScale);
 		AssertClosingClip ("PauseDialoge");
 		Assert.True (Active ("GeneralControls"));
+		Do ("PauseButtonClicked", "wait 0.1", "ResumeButtonClicked", "wait 0.5");
+		Assert.Equal (1f, Time.timeScale);
 	}
 
 	[Fact]
